@@ -1,0 +1,364 @@
+using System;
+using System.Collections.Generic;
+using GraphABC;
+using PABCExtensions;
+
+namespace main
+{
+    [UsedNamespaces(4, "\u0010__RedirectIOMode\u0008GraphABC\nPABCSystem\u000EPABCExtensions")]
+    public partial class Program
+    {
+        public static PABCSystem.Text InputFile;
+        public static string file_name;
+        public static string buffer;
+        public static int bot_x;
+        public static int bot_y;
+        public static int dly;
+        public static bool is_pen_active;
+        public static CellGrid colored_cells;
+        public static bool isInitialized;
+        public static void Main()
+        {
+            Program.InitModules();
+            Program.ResetState();
+            Program.SetUpGame();
+            PABCSystem.PABCSystem.__FinalizeModule__();
+        }
+        public static void error(string mes)
+        {
+            GraphABC.GraphABC.Window().Height = 15;
+            GraphABC.GraphABC.Window().Width = 450;
+            GraphABC.GraphABC.ClearWindow();
+            GraphABC.GraphABC.TextOut(0, 0, mes);
+            GraphABC.GraphABC.Redraw();
+            PABCSystem.PABCSystem.Sleep(3500);
+            PABCSystem.PABCSystem.Halt();
+            return;
+        }
+        public static void file_init()
+        {
+            GraphABC.GraphABC.Window().Height = 15;
+            GraphABC.GraphABC.Window().Width = 300;
+            GraphABC.GraphABC.TextOut(0, 0, "Введите имя файла инструкций");
+            PABCSystem.PABCSystem.Read(ref Program.file_name);
+            PABCSystem.PABCSystem.Readln();
+            PABCSystem.PABCSystem.Assign(Program.InputFile, Program.file_name);
+            try
+            {
+            PABCSystem.PABCSystem.Reset(Program.InputFile);
+            }
+            catch(Exception _ex)
+            {
+            Program.error("Ошибка открытия файла");
+            }
+            return;
+        }
+        public static void read_file()
+        {
+            bool hasHeight = false;
+            bool hasWidth = false;
+            bool hasX = false;
+            bool hasY = false;
+            while (!PABCSystem.PABCSystem.Eof(Program.InputFile))
+            {
+                PABCSystem.PABCSystem.Readln(Program.InputFile, ref Program.buffer);
+                if (PABCSystem.PABCSystem.Pos("HEIGHT = ", Program.buffer, 1) != 0)
+                {
+                    PABCSystem.PABCSystem.Delete(ref Program.buffer, 1, 9);
+                    try
+                    {
+                    GraphABC.GraphABC.Window().Height = 0x22 * PABCSystem.PABCSystem.StrToInt(Program.buffer);
+                    }
+                    catch(Exception _ex)
+                    {
+                    Program.error("В файле инструкций введенны некорректные данные");
+                    }
+                    hasHeight = true;
+                }
+                if (PABCSystem.PABCSystem.Pos("WIDTH = ", Program.buffer, 1) != 0)
+                {
+                    PABCSystem.PABCSystem.Delete(ref Program.buffer, 1, 8);
+                    try
+                    {
+                    GraphABC.GraphABC.Window().Width = 0x22 * PABCSystem.PABCSystem.StrToInt(Program.buffer);
+                    }
+                    catch(Exception _ex)
+                    {
+                    Program.error("В файле инструкций введенны некорректные данные");
+                    }
+                    hasWidth = true;
+                }
+                if (PABCSystem.PABCSystem.Pos("X = ", Program.buffer, 1) != 0)
+                {
+                    PABCSystem.PABCSystem.Delete(ref Program.buffer, 1, 4);
+                    try
+                    {
+                    Program.bot_x = PABCSystem.PABCSystem.StrToInt(Program.buffer);
+                    }
+                    catch(Exception _ex)
+                    {
+                    Program.error("В файле инструкций введенны некорректные данные");
+                    }
+                    hasX = true;
+                }
+                if (PABCSystem.PABCSystem.Pos("Y = ", Program.buffer, 1) != 0)
+                {
+                    PABCSystem.PABCSystem.Delete(ref Program.buffer, 1, 4);
+                    try
+                    {
+                    Program.bot_y = PABCSystem.PABCSystem.StrToInt(Program.buffer);
+                    }
+                    catch(Exception _ex)
+                    {
+                    Program.error("В файле инструкций введенны некорректные данные");
+                    }
+                    hasY = true;
+                }
+                if (PABCSystem.PABCSystem.Pos("D = ", Program.buffer, 1) != 0)
+                {
+                    PABCSystem.PABCSystem.Delete(ref Program.buffer, 1, 4);
+                    try
+                    {
+                    Program.dly = PABCSystem.PABCSystem.StrToInt(Program.buffer);
+                    }
+                    catch(Exception _ex)
+                    {
+                    Program.error("В файле инструкций введенны некорректные данные");
+                    }
+                }
+            }
+            if (!hasHeight | !hasWidth | !hasX | !hasY)
+            {
+            Program.error("Не обнаружены необходимые начальные параметры");
+            }
+            return;
+        }
+        public static void render_field()
+        {
+            int row;
+            int col;
+            GraphABC.GraphABC.ClearWindow();
+            row = 0;
+            while (row <= GraphABC.GraphABC.Window().Height * 34)
+            {
+                col = 0;
+                while (col <= GraphABC.GraphABC.Window().Width * 34)
+                {
+                    GraphABC.GraphABC.DrawRectangle(col, row, col + 34, row + 34);
+                    col += 34;
+                }
+                row += 34;
+            }
+            return;
+        }
+        public static void pr_end()
+        {
+            while (true)
+            {
+            }
+        }
+        public static void robot_crash(char side)
+        {
+            GraphABC.GraphABC.Brush().Color = GraphABC.GraphABC.clRed;
+            switch (side)
+            {
+            case 'd':
+            GraphABC.GraphABC.FillPie(0x11 + 0x22 * (Program.bot_x - 1), 0x11 + 0x22 * (Program.bot_y - 1), 5, 180, 360);
+            break;
+            case 'l':
+            GraphABC.GraphABC.FillPie(0x11 + 0x22 * (Program.bot_x - 1), 0x11 + 0x22 * (Program.bot_y - 1), 5, 90, 270);
+            break;
+            case 'r':
+            GraphABC.GraphABC.FillPie(0x11 + 0x22 * (Program.bot_x - 1), 0x11 + 0x22 * (Program.bot_y - 1), 5, 270, 450);
+            break;
+            case 'u':
+            GraphABC.GraphABC.FillPie(0x11 + 0x22 * (Program.bot_x - 1), 0x11 + 0x22 * (Program.bot_y - 1), 5, 0, 180);
+            break;
+            }
+            GraphABC.GraphABC.Window().Height = GraphABC.GraphABC.Window().Height + 15;
+            GraphABC.GraphABC.TextOut(0, GraphABC.GraphABC.Window().Height - 15, "Робот разбился");
+            GraphABC.GraphABC.Redraw();
+            Program.pr_end();
+            return;
+        }
+        public static void SetUpGame()
+        {
+            GraphABC.GraphABC.Window().IsFixedSize = true;
+            GraphABC.GraphABC.Window().Title = "Simple robot";
+            Program.dly = 500;
+            Program.file_init();
+            Program.read_file();
+            GraphABC.GraphABC.LockDrawing();
+            Program.render_player();
+            GraphABC.GraphABC.Redraw();
+            Program.start_exec();
+            return;
+        }
+        public static void InitModules()
+        {
+            if (!Program.isInitialized)
+            {
+                Program.isInitialized = true;
+                ((Dictionary<String, Object>)(PABCSystem.PABCSystem.__CONFIG__)).Add("locale", "ru");
+                ((Dictionary<String, Object>)(PABCSystem.PABCSystem.__CONFIG__)).Add("full_locale", "ru-RU");
+                __RedirectIOMode.__RedirectIOMode.__InitModule__();
+                GraphABC.GraphABC.__InitModule__();
+                PABCSystem.PABCSystem.__InitModule__();
+                PABCExtensions.PABCExtensions.__InitModule__();
+            }
+            return;
+        }
+        public static void ResetState()
+        {
+            PABCSystem.PABCSystem.TextFileInit(ref Program.InputFile);
+            Program.file_name = "";
+            Program.buffer = "";
+            if (object.ReferenceEquals(Program.colored_cells, null)) Program.colored_cells = new CellGrid();
+            return;
+        }
+    }
+
+    public sealed partial class CellGrid
+    {
+        public const int LowerIndex = 1;
+        public const int UpperIndex = 100;
+
+        public CellGrid()
+        {
+            int index;
+            NullBasedArray = new CellRow[100];
+            index = 0;
+            while (index < 100)
+            {
+                NullBasedArray[index] = new CellRow();
+                ++index;
+            }
+        }
+
+        public CellGrid Clone()
+        {
+            CellGrid copy;
+            int index;
+            copy = new CellGrid();
+            index = 0;
+            while (index < 100)
+            {
+                copy.NullBasedArray[index] = this.NullBasedArray[index].Clone();
+                ++index;
+            }
+            return copy;
+        }
+        [System.Runtime.CompilerServices.IndexerName("index")]
+        internal CellRow this[int param]
+        {
+            get
+            {
+            return NullBasedArray[param - 1];
+            }
+            set
+            {
+                NullBasedArray[param - 1] = value.Clone();
+            }
+        }
+
+        public static bool operator ==(CellGrid a, CellGrid b)
+        {
+            int index;
+            index = 0;
+            while (index < 100)
+            {
+                if (a.NullBasedArray[index].Clone() != b.NullBasedArray[index].Clone()){
+                return false;
+                }
+                ++index;
+            }
+            return true;
+        }
+
+        public static bool operator !=(CellGrid a, CellGrid b)
+        {
+            int index;
+            index = 0;
+            while (index < 100)
+            {
+                if (a.NullBasedArray[index].Clone() != b.NullBasedArray[index].Clone()){
+                return true;
+                }
+                ++index;
+            }
+            return false;
+        }
+    }
+
+    public sealed partial class CellRow : System.Collections.IEnumerable, System.Collections.Generic.IEnumerable<bool>
+    {
+        public CellRow()
+        {
+            this.NullBasedArray = new bool[100];
+        }
+
+        public CellRow Clone()
+        {
+            CellRow copy;
+            copy = new CellRow();
+            System.Array.Copy((System.Array)this.NullBasedArray, (System.Array)copy.NullBasedArray, 100);
+            return copy;
+        }
+        [System.Runtime.CompilerServices.IndexerName("index")]
+        internal bool this[int param]
+        {
+            get
+            {
+            return NullBasedArray[param - 1];
+            }
+            set
+            {
+                NullBasedArray[param - 1] = value;
+            }
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return ((System.Collections.IEnumerable)this.NullBasedArray).GetEnumerator();
+        }
+
+        public System.Collections.Generic.IEnumerator<bool> GetEnumerator()
+        {
+            return ((System.Collections.Generic.IEnumerable<bool>)this.NullBasedArray).GetEnumerator();
+        }
+
+        public static bool operator ==(CellRow a, CellRow b)
+        {
+            int index;
+            index = 0;
+            while (index < 100)
+            {
+                if (!(a.NullBasedArray[index] == b.NullBasedArray[index])){
+                return false;
+                }
+                ++index;
+            }
+            return true;
+        }
+
+        public static bool operator !=(CellRow a, CellRow b)
+        {
+            int index;
+            index = 0;
+            while (index < 100)
+            {
+                if (!(a.NullBasedArray[index] == b.NullBasedArray[index])){
+                return true;
+                }
+                ++index;
+            }
+            return false;
+        }
+    }
+}
+
+public partial class UsedNamespacesAttribute : Attribute
+{
+    public string Namespaces;
+    public int count;
+}
