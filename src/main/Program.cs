@@ -181,6 +181,78 @@ namespace main
             Program.pr_end();
             return;
         }
+        public static void render_player()
+        {
+            int row;
+            int col;
+            Program.render_field();
+            if (Program.is_pen_active) Program.colored_cells[Program.bot_y][Program.bot_x] = true;
+            GraphABC.GraphABC.Brush().Color = GraphABC.GraphABC.clBlue;
+            row = 1;
+            while (row <= 100)
+            {
+                col = 1;
+                while (col <= 100)
+                {
+                    if (Program.colored_cells[row][col]) GraphABC.GraphABC.FillRectangle(0x22 * (col - 1) + 1, 0x22 * (row - 1) + 1, 0x22 * col - 1, 0x22 * row - 1);
+                    ++col;
+                }
+                ++row;
+            }
+            GraphABC.GraphABC.Brush().Color = GraphABC.GraphABC.clGreen;
+            GraphABC.GraphABC.FillCircle(0x11 + 0x22 * (Program.bot_x - 1), 0x11 + 0x22 * (Program.bot_y - 1), 5);
+            GraphABC.GraphABC.Redraw();
+            return;
+        }
+        public static void start_exec()
+        {
+            int width = GraphABC.GraphABC.Window().Width / 34;
+            int height = GraphABC.GraphABC.Window().Height / 34;
+            PABCSystem.PABCSystem.Reset(Program.InputFile);
+            Program.buffer = "";
+            while (!PABCSystem.PABCSystem.Eof(Program.InputFile) & (Program.buffer != "START"))
+            {
+                PABCSystem.PABCSystem.Readln(Program.InputFile, ref Program.buffer);
+            }
+            while (!PABCSystem.PABCSystem.Eof(Program.InputFile))
+            {
+                PABCSystem.PABCSystem.Readln(Program.InputFile, ref Program.buffer);
+                PABCSystem.PABCSystem.Sleep(Program.dly);
+                switch (Program.buffer)
+                {
+                case "Left":
+                case "left":
+                if (Program.bot_x <= 1) Program.robot_crash('l'); else Program.bot_x -= 1;
+                break;
+                case "Right":
+                case "right":
+                if (Program.bot_x >= width) Program.robot_crash('r'); else Program.bot_x += 1;
+                break;
+                case "Up":
+                case "up":
+                if (Program.bot_y <= 1) Program.robot_crash('u'); else Program.bot_y -= 1;
+                break;
+                case "Down":
+                case "down":
+                if (Program.bot_y >= height) Program.robot_crash('d'); else Program.bot_y += 1;
+                break;
+                case "PenDown":
+                case "pendown":
+                Program.is_pen_active = true;
+                break;
+                case "PenUp":
+                case "penup":
+                Program.is_pen_active = false;
+                break;
+                }
+                Program.render_player();
+            }
+            PABCSystem.PABCSystem.Sleep(Program.dly);
+            GraphABC.GraphABC.Window().Height = GraphABC.GraphABC.Window().Height + 15;
+            GraphABC.GraphABC.TextOut(0, GraphABC.GraphABC.Window().Height - 15, "Конец алгоритма");
+            GraphABC.GraphABC.Redraw();
+            return;
+        }
         public static void SetUpGame()
         {
             GraphABC.GraphABC.Window().IsFixedSize = true;
@@ -220,6 +292,7 @@ namespace main
 
     public sealed partial class CellGrid
     {
+        public CellRow[] NullBasedArray;
         public const int LowerIndex = 1;
         public const int UpperIndex = 100;
 
@@ -292,6 +365,7 @@ namespace main
 
     public sealed partial class CellRow : System.Collections.IEnumerable, System.Collections.Generic.IEnumerable<bool>
     {
+        public bool[] NullBasedArray;
         public CellRow()
         {
             this.NullBasedArray = new bool[100];
@@ -361,4 +435,9 @@ public partial class UsedNamespacesAttribute : Attribute
 {
     public string Namespaces;
     public int count;
+    public UsedNamespacesAttribute(int count, string namespaces)
+    {
+        this.count = count;
+        this.Namespaces = namespaces;
+    }
 }
