@@ -271,8 +271,8 @@ namespace main
             if (!Program.isInitialized)
             {
                 Program.isInitialized = true;
-                ((Dictionary<String, Object>)(PABCSystem.PABCSystem.__CONFIG__)).Add("locale", "ru");
-                ((Dictionary<String, Object>)(PABCSystem.PABCSystem.__CONFIG__)).Add("full_locale", "ru-RU");
+                PABCSystem.PABCSystem.__CONFIG__.Add("locale", "ru");
+                PABCSystem.PABCSystem.__CONFIG__.Add("full_locale", "ru-RU");
                 __RedirectIOMode.__RedirectIOMode.__InitModule__();
                 GraphABC.GraphABC.__InitModule__();
                 PABCSystem.PABCSystem.__InitModule__();
@@ -375,7 +375,7 @@ namespace main
         {
             CellRow copy;
             copy = new CellRow();
-            System.Array.Copy((System.Array)this.NullBasedArray, (System.Array)copy.NullBasedArray, 100);
+            System.Array.Copy(this.NullBasedArray, copy.NullBasedArray, 100);
             return copy;
         }
         [System.Runtime.CompilerServices.IndexerName("index")]
@@ -393,7 +393,7 @@ namespace main
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
-            return ((System.Collections.IEnumerable)this.NullBasedArray).GetEnumerator();
+            return this.NullBasedArray.GetEnumerator();
         }
 
         public System.Collections.Generic.IEnumerator<bool> GetEnumerator()
