@@ -340,7 +340,7 @@ namespace main
             index = 0;
             while (index < 100)
             {
-                if (a.NullBasedArray[index].Clone() != b.NullBasedArray[index].Clone()){
+                if (a.NullBasedArray[index] != b.NullBasedArray[index]){
                 return false;
                 }
                 ++index;
@@ -354,7 +354,7 @@ namespace main
             index = 0;
             while (index < 100)
             {
-                if (a.NullBasedArray[index].Clone() != b.NullBasedArray[index].Clone()){
+                if (a.NullBasedArray[index] != b.NullBasedArray[index]){
                 return true;
                 }
                 ++index;
