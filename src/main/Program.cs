@@ -47,7 +47,7 @@ namespace main
             {
             PABCSystem.PABCSystem.Reset(Program.InputFile);
             }
-            catch(Exception _ex)
+            catch(Exception)
             {
             Program.error("Ошибка открытия файла");
             }
@@ -69,7 +69,7 @@ namespace main
                     {
                     GraphABC.GraphABC.Window().Height = 0x22 * PABCSystem.PABCSystem.StrToInt(Program.buffer);
                     }
-                    catch(Exception _ex)
+                    catch(Exception)
                     {
                     Program.error("В файле инструкций введенны некорректные данные");
                     }
@@ -82,7 +82,7 @@ namespace main
                     {
                     GraphABC.GraphABC.Window().Width = 0x22 * PABCSystem.PABCSystem.StrToInt(Program.buffer);
                     }
-                    catch(Exception _ex)
+                    catch(Exception)
                     {
                     Program.error("В файле инструкций введенны некорректные данные");
                     }
@@ -95,7 +95,7 @@ namespace main
                     {
                     Program.bot_x = PABCSystem.PABCSystem.StrToInt(Program.buffer);
                     }
-                    catch(Exception _ex)
+                    catch(Exception)
                     {
                     Program.error("В файле инструкций введенны некорректные данные");
                     }
@@ -108,7 +108,7 @@ namespace main
                     {
                     Program.bot_y = PABCSystem.PABCSystem.StrToInt(Program.buffer);
                     }
-                    catch(Exception _ex)
+                    catch(Exception)
                     {
                     Program.error("В файле инструкций введенны некорректные данные");
                     }
@@ -121,7 +121,7 @@ namespace main
                     {
                     Program.dly = PABCSystem.PABCSystem.StrToInt(Program.buffer);
                     }
-                    catch(Exception _ex)
+                    catch(Exception)
                     {
                     Program.error("В файле инструкций введенны некорректные данные");
                     }
