@@ -67,7 +67,7 @@ namespace main
                     PABCSystem.PABCSystem.Delete(ref Program.buffer, 1, 9);
                     try
                     {
-                    GraphABC.GraphABC.Window().Height = 0x22 * PABCSystem.PABCSystem.StrToInt(Program.buffer);
+                    GraphABC.GraphABC.Window().Height = 34 * PABCSystem.PABCSystem.StrToInt(Program.buffer);
                     }
                     catch(Exception)
                     {
@@ -80,7 +80,7 @@ namespace main
                     PABCSystem.PABCSystem.Delete(ref Program.buffer, 1, 8);
                     try
                     {
-                    GraphABC.GraphABC.Window().Width = 0x22 * PABCSystem.PABCSystem.StrToInt(Program.buffer);
+                    GraphABC.GraphABC.Window().Width = 34 * PABCSystem.PABCSystem.StrToInt(Program.buffer);
                     }
                     catch(Exception)
                     {
@@ -163,16 +163,16 @@ namespace main
             switch (side)
             {
             case 'd':
-            GraphABC.GraphABC.FillPie(0x11 + 0x22 * (Program.bot_x - 1), 0x11 + 0x22 * (Program.bot_y - 1), 5, 180, 360);
+            GraphABC.GraphABC.FillPie(17 + 34 * (Program.bot_x - 1), 17 + 34 * (Program.bot_y - 1), 5, 180, 360);
             break;
             case 'l':
-            GraphABC.GraphABC.FillPie(0x11 + 0x22 * (Program.bot_x - 1), 0x11 + 0x22 * (Program.bot_y - 1), 5, 90, 270);
+            GraphABC.GraphABC.FillPie(17 + 34 * (Program.bot_x - 1), 17 + 34 * (Program.bot_y - 1), 5, 90, 270);
             break;
             case 'r':
-            GraphABC.GraphABC.FillPie(0x11 + 0x22 * (Program.bot_x - 1), 0x11 + 0x22 * (Program.bot_y - 1), 5, 270, 450);
+            GraphABC.GraphABC.FillPie(17 + 34 * (Program.bot_x - 1), 17 + 34 * (Program.bot_y - 1), 5, 270, 450);
             break;
             case 'u':
-            GraphABC.GraphABC.FillPie(0x11 + 0x22 * (Program.bot_x - 1), 0x11 + 0x22 * (Program.bot_y - 1), 5, 0, 180);
+            GraphABC.GraphABC.FillPie(17 + 34 * (Program.bot_x - 1), 17 + 34 * (Program.bot_y - 1), 5, 0, 180);
             break;
             }
             GraphABC.GraphABC.Window().Height = GraphABC.GraphABC.Window().Height + 15;
@@ -194,13 +194,13 @@ namespace main
                 col = 1;
                 while (col <= 100)
                 {
-                    if (Program.colored_cells[row][col]) GraphABC.GraphABC.FillRectangle(0x22 * (col - 1) + 1, 0x22 * (row - 1) + 1, 0x22 * col - 1, 0x22 * row - 1);
+                    if (Program.colored_cells[row][col]) GraphABC.GraphABC.FillRectangle(34 * (col - 1) + 1, 34 * (row - 1) + 1, 34 * col - 1, 34 * row - 1);
                     ++col;
                 }
                 ++row;
             }
             GraphABC.GraphABC.Brush().Color = GraphABC.GraphABC.clGreen;
-            GraphABC.GraphABC.FillCircle(0x11 + 0x22 * (Program.bot_x - 1), 0x11 + 0x22 * (Program.bot_y - 1), 5);
+            GraphABC.GraphABC.FillCircle(17 + 34 * (Program.bot_x - 1), 17 + 34 * (Program.bot_y - 1), 5);
             GraphABC.GraphABC.Redraw();
             return;
         }
