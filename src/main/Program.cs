@@ -188,11 +188,11 @@ namespace main
             Program.render_field();
             if (Program.is_pen_active) Program.colored_cells[Program.bot_y][Program.bot_x] = true;
             GraphABC.GraphABC.Brush().Color = GraphABC.GraphABC.clBlue;
-            row = 1;
-            while (row <= 100)
+            row = CellGrid.LowerIndex;
+            while (row <= CellGrid.UpperIndex)
             {
-                col = 1;
-                while (col <= 100)
+                col = CellGrid.LowerIndex;
+                while (col <= CellGrid.UpperIndex)
                 {
                     if (Program.colored_cells[row][col]) GraphABC.GraphABC.FillRectangle(34 * (col - 1) + 1, 34 * (row - 1) + 1, 34 * col - 1, 34 * row - 1);
                     ++col;
@@ -299,9 +299,9 @@ namespace main
         public CellGrid()
         {
             int index;
-            NullBasedArray = new CellRow[100];
+            NullBasedArray = new CellRow[UpperIndex];
             index = 0;
-            while (index < 100)
+            while (index < UpperIndex)
             {
                 NullBasedArray[index] = new CellRow();
                 ++index;
@@ -314,7 +314,7 @@ namespace main
             int index;
             copy = new CellGrid();
             index = 0;
-            while (index < 100)
+            while (index < UpperIndex)
             {
                 copy.NullBasedArray[index] = this.NullBasedArray[index].Clone();
                 ++index;
@@ -338,7 +338,7 @@ namespace main
         {
             int index;
             index = 0;
-            while (index < 100)
+            while (index < UpperIndex)
             {
                 if (a.NullBasedArray[index] != b.NullBasedArray[index]){
                 return false;
@@ -352,7 +352,7 @@ namespace main
         {
             int index;
             index = 0;
-            while (index < 100)
+            while (index < UpperIndex)
             {
                 if (a.NullBasedArray[index] != b.NullBasedArray[index]){
                 return true;
